@@ -56,6 +56,8 @@ namespace WpfApplication2
             double tmpScore;
             int i;
 
+            for (i = 0; i < cpuMoves.Count; i++)
+                FullScores[i] = GetSelection(i, whiteTurn).GetScore();
             if (intLevel > 1)
             {
                 Debug.Post("PCPMovesList", "------------------------------------------------------------------------FILL UP STAYS: CPU", false, false, 1);
@@ -68,7 +70,6 @@ namespace WpfApplication2
                     // cpuStays is filled in the same order as cpuMoves. Later lookups find entries
                     // by movId.
                     cpuStays.Add(tmpSt);
-                    FullScores[i] = GetSelection(i, whiteTurn).GetScore();
                     StayPenalty[i] = tmpSt.GetScore();
                     Debug.Post("PCPMovesList", "*** FullScores[" + i + "] = " + FullScores[i], false, false, 1);
 
@@ -320,7 +321,7 @@ namespace WpfApplication2
                 tmpMov = (PCPMove)movesList[i];
                 NewMove = tmpMov;
 
-                white = tmpMov.GetSrc() > 0;
+                white = board.GetSqOcp(tmpMov.GetSrc()) > 0;
                 right = tmpMov.GetDst() > tmpMov.GetSrc() ? white : !white;
                 // A move with more than two changed squares is a capture. It is re-traced from two
                 // steps away, otherwise from one.
