@@ -33,8 +33,27 @@ namespace WpfApplication2
             while (str.Length < 16) str += " ";
             return str;
         }
+        /// <summary>
+        /// Appends one line, the padded source, the indent and the text, to debug.log in homepath.
+        /// tab 1 indents the lines after this one, -1 ends an indent before it, -3 does both, and
+        /// 0 or 3 keep the indent. popup also shows the text in a message box.
+        /// </summary>
         public static void Post(string source, string text, bool popup, bool output_to_selected, int tab)
         {
+            if (tab == -1 || tab == -3) UnTab();
+            System.IO.File.AppendAllText(homepath + "debug.log", FormatSource(source) + tabString + text + Environment.NewLine);
+            if (tab == 1 || tab == -3)
+            {
+                tabCnt++;
+                tabString += "\t";
+            }
+            if (popup) Popup(text);
+        }
+        // Apart from Post, so that Post also runs where WPF can't be loaded, as in the tests.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void Popup(string text)
+        {
+            MessageBox.Show(text);
         }
     }
 }
