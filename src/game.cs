@@ -799,6 +799,7 @@ namespace WpfApplication2
                                 whiteCpt, blackCpt, whiteTurn, cl, false,
                                 false, tmp, true);
                         if (ts.selResult==2) turnCont=true;
+                        ts.ClearPrevSelect();
                         Debug.UnTab();
                     }
 
@@ -861,7 +862,8 @@ namespace WpfApplication2
                 }
                 Debug.UnTab();
             }
-            else if (cl==gmSelect.GetPrimaryCell())
+            // Not an else: a reset asked for by the first branch goes on here, to the emptied source.
+            if (cl==gmSelect.GetPrimaryCell() && gameCl[cl].pieceIndex<0)
             {
                 Debug.Post("Game", "4: cell is turn source, reset select",false,false,1);
                 captured.Clear();
@@ -875,7 +877,7 @@ namespace WpfApplication2
                         blackPc[tmp/10].Select();
                     captPcsInTurn.RemoveAt(captPcsInTurn.Count-1);
                 }
-                if (tmp>0 && tmp%10==0) opMan.Move(blackPc[gameCl[gmSelect.GetCurrentCell()].pieceIndex/10],
+                if (tmp>-1 && tmp%10==0) opMan.Move(blackPc[gameCl[gmSelect.GetCurrentCell()].pieceIndex/10],
                                     gameCl[gmSelect.GetCurrentCell()], gameCl[cl],    
                                     gmSelect.GetSelRes()==2);
                 else if (tmp>0 && tmp%10==1) opMan.Move(whitePc[gameCl[gmSelect.GetCurrentCell()].pieceIndex/10],
