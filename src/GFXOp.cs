@@ -158,7 +158,7 @@ namespace WpfApplication2
             double mRoot = -(x1 - x2) / (y1 - y2);
 
             if (y1 > y2) return xRoot - ((yRoot - y2) / mRoot);
-            else return xRoot - ((yRoot - y1) / mRoot);
+            else return xRoot - ((yRoot - y2) / mRoot);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace WpfApplication2
         public void MovCall()
         {
 
-            if (this.animCnt <= this.animTimes)
+            if (!this.finished)
             {
                 Debug.Post("thread", "MOVCALL " + this.opId + " (type " + this.type + "): " + this.animCnt + " of " + this.animTimes + ", JUMP IS " + this.jump, false, false, 1);
 

@@ -154,7 +154,7 @@ namespace WpfApplication2
 		}
 
 		// overload: set the vector of the startPt - orginalPt
-		public void GetVect(Vector3D vect)
+		public void GetVect(ref Vector3D vect)
 		{
 			vect.X = this.sPt.X - this.oPt.X;
 			vect.Y = this.sPt.Y - this.oPt.Y;

@@ -207,12 +207,12 @@ namespace WpfApplication2
                     if (toRight)
                     {
                         toRight = false;
-                        stZ = s.Z - l * 3.5;
+                        stZ = s.X - l * 3.5;
                     }
                     else
                     {
                         toRight = true;
-                        stZ = s.Z - l * 2.5;
+                        stZ = s.X - l * 2.5;
                     }
                 }
                 else
@@ -357,10 +357,9 @@ namespace WpfApplication2
             tn3 = new Point3D();
 
             int pts = 0;
-            // This is integer division, so n must not be 0, which would throw
-            // DivideByZeroException. If n does not divide 360, a gap is left: n = 7 gives 51
-            // degrees and covers only 357.
-            double deg = 360 / n;
+            // Floating-point division, so the n segments close the full circle even when n does
+            // not divide 360: n = 7 gives about 51.43 degrees each.
+            double deg = 360.0 / n;
             double rad = 0.01745329252; //degrees to radians
 
             for (int x = 0; x < n; x++)

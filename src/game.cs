@@ -117,12 +117,12 @@ namespace WpfApplication2
                     if (change)
                     {
                         change=false;
-                        x=srcPt.Z-c2*3.5;
+                        x=srcPt.X-c2*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.Z-c2*2.5;
+                        x=srcPt.X-c2*2.5;
                     }
                 }
                 else
@@ -152,12 +152,12 @@ namespace WpfApplication2
                     if (change)
                     {
                         change=false;
-                        x=srcPt.Z-c2*3.5;
+                        x=srcPt.X-c2*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.Z-c2*2.5;
+                        x=srcPt.X-c2*2.5;
                     }
                 }
                 else
@@ -184,12 +184,12 @@ namespace WpfApplication2
                     if (change)
                     {
                         change=false;
-                        x=srcPt.Z+c2*3.5;
+                        x=srcPt.X+c2*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.Z+c2*2.5;
+                        x=srcPt.X+c2*2.5;
                     }
                 }
                 else
