@@ -157,8 +157,7 @@ namespace WpfApplication2
             double yRoot = (y1 + y2) / 2;
             double mRoot = -(x1 - x2) / (y1 - y2);
 
-            if (y1 > y2) return xRoot - ((yRoot - y2) / mRoot);
-            else return xRoot - ((yRoot - y2) / mRoot);
+            return xRoot - ((yRoot - y2) / mRoot);
         }
 
         /// <summary>
