@@ -181,8 +181,8 @@ namespace WpfApplication2
             double l = (ms.X - bdRim * 2) / 8;
             int flip = 4;
             bool toRight = true;
-            double stX = s.Z + l * 3.5;
-            double stZ = s.X - l * 2.5;
+            double stZ = s.Z + l * 3.5;
+            double stX = s.X - l * 2.5;
 
             st.Y = s.Y + ms.Y;
             es.X = l;
@@ -193,8 +193,8 @@ namespace WpfApplication2
             // and the start alternates by l, which gives the diagonal checker pattern.
             for (int x = 0; x < 32; x++)
             {
-                st.X = stZ;
-                st.Z = stX;
+                st.X = stX;
+                st.Z = stZ;
 
                 AddSquarePts(vPoints, st, es, true);
 
@@ -203,20 +203,20 @@ namespace WpfApplication2
                 if (--flip == 0)
                 {
                     flip = 4;
-                    stX -= l;
+                    stZ -= l;
                     if (toRight)
                     {
                         toRight = false;
-                        stZ = s.X - l * 3.5;
+                        stX = s.X - l * 3.5;
                     }
                     else
                     {
                         toRight = true;
-                        stZ = s.X - l * 2.5;
+                        stX = s.X - l * 2.5;
                     }
                 }
                 else
-                    stZ += l * 2;
+                    stX += l * 2;
             }
 
             // Each index points at its own vertex, so the order of AddSquarePts calls is the order
