@@ -26,7 +26,7 @@ namespace WpfApplication2
         private int millisecTimer = 50;
 
         ArrayList opList;
-        int op = -1;
+        int replayStage = -1;
         private ArrayList move = new ArrayList();
 
 
@@ -80,7 +80,7 @@ namespace WpfApplication2
         /// </summary>
         private void ThreadCycle(object sender, EventArgs e)
         {
-            bool mergedFinishSound = true;
+            bool noStepMatched = true;
             bool mergedFinishSoundPlayed = false;
 
             if (this.opList.Count > 0)
@@ -94,7 +94,7 @@ namespace WpfApplication2
                     // is removed without flipping the current turn.
                     if (GetOp(i).gameId == currentGameId && GetOp(i).GetId() == currentId)
                     {
-                        mergedFinishSound = false;
+                        noStepMatched = false;
                         if (GetOp(i).IsFinished() == true)
                         {
                             if (mergedFinishSoundPlayed == false)
@@ -112,7 +112,7 @@ namespace WpfApplication2
                 }
                 // Nothing in the queue matched the head step, which should not occur; resetting
                 // opId reports it and restarts the numbering.
-                if (mergedFinishSound)
+                if (noStepMatched)
                 {
                     Debug.Post("GFXOpMan", "NEXTOP: " + this.opId + " " + this.opList.Count + "\n THIS SHOULD NOT HAVE HAPPENED", true, false, 3);
                     this.opId = 0;
@@ -120,19 +120,19 @@ namespace WpfApplication2
             }
             else if (this.opList.Count == 0)
             {
-                if (op > -1)
+                if (replayStage > -1)
                 {
-                    if (op == 1)
+                    if (replayStage == 1)
                     {
                         game.RestoreOnBoard(whites, true);
                         game.RestoreOnBoard(blacks, false);
                         // Board restored; go on to replaying the saved selections, if there are
                         // any.
-                        op = (move.Count > 0) ? 0 : -1;
+                        replayStage = (move.Count > 0) ? 0 : -1;
                     }
-                    else if (op == 0)
+                    else if (replayStage == 0)
                     {
-                        if (move.Count < 1) op = -1;
+                        if (move.Count < 1) replayStage = -1;
                         else
                         {
                             Debug.Post("GFXOpMan", "movecnt: " + move.Count+" select: " + (int)move[0], false, false, 1);
@@ -173,7 +173,7 @@ namespace WpfApplication2
             Debug.Post("GFXOpMan", "QueueSelect(select = "+select+")", false, false, 3);
             move.Add(select);
             
-            if (op < 0) op = 0;
+            if (replayStage < 0) replayStage = 0;
         }
         public void Select(GFXSelectList select,  GFXCell dest)
         {
@@ -196,17 +196,12 @@ namespace WpfApplication2
         public void Move(GFXPiece piece, GFXCell source, GFXCell dest, bool jump)
         {
             Debug.Post("GFXOpMan", "Move(GFXPiece("+piece.id+"), src(pcindex: " + source.pieceIndex + "), dst(pcindex: " + dest.pieceIndex + "), jump "+jump+")", false, false, 1);
-            // Point3D is a struct, so src is already a copy of dest.sPt; the field assignments
-            // below do not change it.
-            Point3D src = dest.sPt;
-            src.X = dest.sPt.X;
-            src.Y = dest.sPt.Y;
-            src.Z = dest.sPt.Z;
+            Point3D dstPt = dest.sPt;
 
             dest.AddPc(source.pieceIndex);
             source.RemPc();
 
-            this.opList.Add(new GFXOp(piece, src, jump, this.GetAnimTime(piece.sPt, src), 2, this.opId++, game.gameId, (jump ? 0 : 1), (jump ? 2 : 0)));
+            this.opList.Add(new GFXOp(piece, dstPt, jump, this.GetAnimTime(piece.sPt, dstPt), 2, this.opId++, game.gameId, (jump ? 0 : 1), (jump ? 2 : 0)));
 
             Debug.UnTab();
             
@@ -215,14 +210,11 @@ namespace WpfApplication2
         {
             Debug.Post("GFXOpMan", "Move(GFXPiece(" + piece.id + "), GFXCell(pcindex: " + source.pieceIndex + "), GFXCell(pcindex: " + dest.pieceIndex + "), jump " + jump + ", queen "+crown+")", false, false, 1);
 
-            Point3D src = dest.sPt;
-            src.X = dest.sPt.X;
-            src.Y = dest.sPt.Y;
-            src.Z = dest.sPt.Z;
+            Point3D dstPt = dest.sPt;
             dest.AddPc(source.pieceIndex);
             source.RemPc();
 
-            this.opList.Add(new GFXOp(piece, src, jump, this.GetAnimTime(piece.sPt, src), 2, this.opId++, game.gameId, (jump ? 0 : 1), (jump ? 2 : 0)));
+            this.opList.Add(new GFXOp(piece, dstPt, jump, this.GetAnimTime(piece.sPt, dstPt), 2, this.opId++, game.gameId, (jump ? 0 : 1), (jump ? 2 : 0)));
 
             // Crowns at queue time, or undoes a crown gained during this same move when stepping
             // back.
@@ -238,8 +230,8 @@ namespace WpfApplication2
         /// </summary>
         public void AddToQueue(int[] whites, int[] blacks, bool whiteTurn, bool playerWhite, bool comPlayer, bool demo, ArrayList move)
         {
-            Debug.Post("GFXOpMan", "AddToQueue(op " + op + ", whiteTurn " + whiteTurn + ")", false, false, 3);
-            op = 1;
+            Debug.Post("GFXOpMan", "AddToQueue(op " + replayStage + ", whiteTurn " + whiteTurn + ")", false, false, 3);
+            replayStage = 1;
             this.whites = whites;
             this.blacks = blacks;
             this.whiteTurn = whiteTurn;
@@ -268,22 +260,19 @@ namespace WpfApplication2
         public void Restore(GFXPiece[] pieces, int piece, GFXCell dest, bool jump, GFXCaptCell captSq, GFXOpMan oplist, bool  white)
         {
             Debug.Post("GFXOpMan", "Restore()", false, false, 1);
-            Point3D src = dest.sPt;
-            src.X = dest.sPt.X;
-            src.Y = dest.sPt.Y;
-            src.Z = dest.sPt.Z;
+            Point3D dstPt = dest.sPt;
             // Cell piece index packs the piece id and colour: id*10, plus 1 for black. For
             // example, piece 3 black gives 31.
             dest.AddPc((pieces[piece].id * 10) + (white ? 0 : 1));
             captSq.Restore(pieces, piece, oplist);
 
-            int t = GetAnimTime(pieces[piece].sPt, src);
+            int t = GetAnimTime(pieces[piece].sPt, dstPt);
 
             Debug.Post("GFXOpMan", "ANIMTIME = " + t, false, false, 0);
 
             // Uses the current opId without incrementing it, so it merges with the next op that
             // takes that id.
-            this.opList.Add(new GFXOp(pieces[piece], src, jump, t, 2, this.opId , game.gameId, 0, 2));
+            this.opList.Add(new GFXOp(pieces[piece], dstPt, jump, t, 2, this.opId , game.gameId, 0, 2));
 
             Debug.UnTab();
             
@@ -299,12 +288,12 @@ namespace WpfApplication2
         {
             Debug.Post("GFXOpMan", "eat start: id: " + piece.id + " srcpcindex: " + source.pieceIndex + " pt: " + dest.GetPoint().ToString(), false, false, 1);
 
-            Point3D src = dest.GetPoint();
+            Point3D dstPt = dest.GetPoint();
 
             dest.AddPiece(piece);
             source.RemPc();
-            if (atOnce) this.opList.Add(new GFXOp(piece, src, true, 1, 3, opid, game.gameId, 0, 0));
-            else this.opList.Add(new GFXOp(piece, src, true, this.GetAnimTime(piece.sPt, src), 3, opid, game.gameId, 0, 5));
+            if (atOnce) this.opList.Add(new GFXOp(piece, dstPt, true, 1, 3, opid, game.gameId, 0, 0));
+            else this.opList.Add(new GFXOp(piece, dstPt, true, this.GetAnimTime(piece.sPt, dstPt), 3, opid, game.gameId, 0, 5));
             Debug.Post("GFXOpMan", "eat end", false, false, -1);
             
         }
@@ -327,7 +316,7 @@ namespace WpfApplication2
         /// </summary>
         private int GetAnimTime(Point3D src, Point3D dst)
         {
-            return (int)(Math.Abs((double)(src.X - dst.X) / movDistance));
+            return (int)(Math.Abs((src.X - dst.X) / movDistance));
         }
 
         public bool RemOp(int index)
