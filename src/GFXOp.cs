@@ -28,7 +28,7 @@ namespace WpfApplication2
         private double movCircCentY;
         private double movRad;
 
-        private double movAngl;
+        private double movSlope;
         private double movOffsetXZ;
         private double movDistX;
         private bool flipTurn = false;
@@ -81,9 +81,7 @@ namespace WpfApplication2
             if (type == 4)
             {
 
-                srcPt.X = dstPt.X;
-                srcPt.Y = dstPt.Y;
-                srcPt.Z = dstPt.Z;
+                srcPt = dstPt;
                 TranslateTransform3D moveTransform = new TranslateTransform3D();
                 this.piece.SetPt(srcPt);
                 Vector3D translation = piece.GetVect();
@@ -104,8 +102,8 @@ namespace WpfApplication2
                     this.movRad = this.movCircCentX - dstPt.X;
                 }
 
-                this.movAngl = this.XZCalcM(srcPt.X, srcPt.Z, dstPt.X, dstPt.Z);
-                this.movOffsetXZ = this.XZCalcA(dstPt.X, dstPt.Z, this.movAngl);
+                this.movSlope = this.XZCalcM(srcPt.X, srcPt.Z, dstPt.X, dstPt.Z);
+                this.movOffsetXZ = this.XZCalcA(dstPt.X, dstPt.Z, this.movSlope);
                 // Division by zero animTimes gives an infinite step; the bounds check in MovCall
                 // then ends the move on the first tick.
                 this.movDistX = (dstPt.X - srcPt.X) / animTimes;
@@ -133,8 +131,8 @@ namespace WpfApplication2
             this.animCnt = 1;
             this.type = 1;
 
-            this.movAngl = this.XZCalcM(srcPt.X, srcPt.Z, dstPt.X, dstPt.Z);
-            this.movOffsetXZ = this.XZCalcA(dstPt.X, dstPt.Z, this.movAngl);
+            this.movSlope = this.XZCalcM(srcPt.X, srcPt.Z, dstPt.X, dstPt.Z);
+            this.movOffsetXZ = this.XZCalcA(dstPt.X, dstPt.Z, this.movSlope);
             this.movDistX = (dstPt.X - srcPt.X);
 
             Debug.UnTab();
@@ -223,8 +221,8 @@ namespace WpfApplication2
 
                 double x = srcPt.X + (this.movDistX * this.animCnt);
 
-                if (this.jump) y = this.XYCalcY(this.movCircCentX, this.movCircCentY, this.movRad, srcPt.X + (this.movDistX * this.animCnt));
-                double z = this.XZCalcZ(srcPt.X + (this.movDistX * this.animCnt), this.movAngl, this.movOffsetXZ);
+                if (this.jump) y = this.XYCalcY(this.movCircCentX, this.movCircCentY, this.movRad, x);
+                double z = this.XZCalcZ(x, this.movSlope, this.movOffsetXZ);
 
 
                 // The post-increment means the last tick is reached when the count equals
