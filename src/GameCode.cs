@@ -56,7 +56,7 @@ namespace WpfApplication2
 		public GFXPiece(int id, Point3D sPt, Point3D msPt, int colourIndex, GeometryModel3D model3D, DiffuseMaterial[] colours)
 		{
 			// Colour index 2 is the uncrowned white piece, which picks the "w" drag sounds.
-			this.white = (colourIndex == 2) ? true : false;
+			this.white = colourIndex == 2;
 			this.id = id;
 			// Copies are taken so that later SetPt calls never move oPt along with sPt.
 			this.sPt = new Point3D(sPt.X, sPt.Y, sPt.Z);
@@ -174,7 +174,7 @@ namespace WpfApplication2
 		public void Select(int colour, bool visible)
 		{
 			this.selected = colour;
-			if (visible) this.model3D.Material = (Material)this.colours[colour];
+			if (visible) this.model3D.Material = this.colours[colour];
 		}
 
 		// deselect a piece
@@ -182,7 +182,7 @@ namespace WpfApplication2
 		{
 			this.selected = -1;
 			// Restores the piece's own colour, which is the crowned one if it has been crowned.
-			this.model3D.Material = (Material)this.colours[this.colourIndex];
+			this.model3D.Material = this.colours[this.colourIndex];
 		}
 
 		// crown a piece
@@ -197,7 +197,7 @@ namespace WpfApplication2
 				else if (this.colourIndex == 3) this.colourIndex = 9;
 				// The material is replaced even while selected, so the crown colour overwrites any
 				// highlight.
-				this.model3D.Material = (Material)this.colours[this.colourIndex];
+				this.model3D.Material = this.colours[this.colourIndex];
 				if (!initSetup) justCrowned = true;
 			}
 		}
@@ -211,7 +211,7 @@ namespace WpfApplication2
 				// Reverses Crown's mapping: 8 goes back to 2 and 9 back to 3.
 				if (this.colourIndex == 8) this.colourIndex = 2;
 				else if (this.colourIndex == 9) this.colourIndex = 3;
-				this.model3D.Material = (Material)this.colours[this.colourIndex];
+				this.model3D.Material = this.colours[this.colourIndex];
 				justCrowned = false;
 			}
 		}
@@ -433,7 +433,7 @@ namespace WpfApplication2
 		{
 			// Read before promptOp is overwritten: if a prompt is already up, the grid swap is
 			// skipped so the prompt grid is never added twice.
-			Boolean flg = (promptOp > 0) ? true : false;
+			Boolean promptShown = promptOp > 0;
 
 			prmptMsg.Text = message;
 			promptOp = op;
@@ -483,7 +483,7 @@ namespace WpfApplication2
 
 			// Any op value, even one with no case above, still replaces the button panel with the
 			// prompt.
-			if (!flg)
+			if (!promptShown)
 			{
 				// show prompt
 				grid.Children.Remove(gameManGrid);
@@ -664,7 +664,7 @@ namespace WpfApplication2
 			b.Width = 200;
 			b.Height = 50;
 
-			// comuter options grid
+			// computer options grid
 			Grid og = new Grid();
 			Grid.SetRow(og, 3);
 			Grid.SetColumn(og, 0);
