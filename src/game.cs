@@ -93,16 +93,16 @@ namespace WpfApplication2
             gmModels.Children.Add(m);
             // Each playable cell is one eighth of the board width less the rim on both sides; with
             // msPt.X=18 and bdRim=1 that is (18-2)/8 = 2.
-            double c2=(msPt.X-bdRim*2)/8;
+            double cellSize=(msPt.X-bdRim*2)/8;
             Point3D p=new Point3D(0, srcPt.Y+msPt.Y, 0),
-                    szPt=new Point3D(c2, 0,c2);
+                    szPt=new Point3D(cellSize, 0,cellSize);
             bool change=false;
-            double z=srcPt.Z+c2*3.5,
-                    x=srcPt.X-c2*3.5;
-            // Builds the 32 dark squares row by row, four per row, stepping one row of c2 per four
-            // cells; rows alternate between starting at -3.5*c2 and -2.5*c2, and each cell sits
-            // 2*c2 from the last, so only dark squares are made. Cell index order here is the
-            // index every other array and the board use.
+            double z=srcPt.Z+cellSize*3.5,
+                    x=srcPt.X-cellSize*3.5;
+            // Builds the 32 dark squares row by row, four per row, stepping one row of cellSize
+            // per four cells; rows alternate between starting at -3.5*cellSize and -2.5*cellSize,
+            // and each cell sits 2*cellSize from the last, so only dark squares are made. Cell
+            // index order here is the index every other array and the board use.
             for (int a=0, n=0; a<32;a++)
             {
                 p.X = x;
@@ -113,27 +113,27 @@ namespace WpfApplication2
                 if (++n==4)
                 {
                     n=0;
-                    z-=c2;
+                    z-=cellSize;
                     if (change)
                     {
                         change=false;
-                        x=srcPt.X-c2*3.5;
+                        x=srcPt.X-cellSize*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.X-c2*2.5;
+                        x=srcPt.X-cellSize*2.5;
                     }
                 }
                 else
-                    x+=c2*2;
+                    x+=cellSize*2;
             }
             p.Y=srcPt.Y+msPt.Y;
-            szPt.X=szPt.Z=c2*0.9;
+            szPt.X=szPt.Z=cellSize*0.9;
             szPt.Y=msPt.Y*0.75;
             change=false;
-            z=srcPt.Z+c2*3.5;
-            x=srcPt.X-c2*3.5;
+            z=srcPt.Z+cellSize*3.5;
+            x=srcPt.X-cellSize*3.5;
             for (int a=0, n=0; a<12;a++)
             {
                 p.X = x;
@@ -148,24 +148,24 @@ namespace WpfApplication2
                 if (++n==4)
                 {
                     n=0;
-                    z-=c2;
+                    z-=cellSize;
                     if (change)
                     {
                         change=false;
-                        x=srcPt.X-c2*3.5;
+                        x=srcPt.X-cellSize*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.X-c2*2.5;
+                        x=srcPt.X-cellSize*2.5;
                     }
                 }
                 else
-                    x+=c2*2;
+                    x+=cellSize*2;
             }
             change=false;
-            z=srcPt.Z-c2*3.5;
-            x=srcPt.X+c2*3.5;
+            z=srcPt.Z-cellSize*3.5;
+            x=srcPt.X+cellSize*3.5;
             // Black pieces are laid out from the far corner backwards, so black piece a sits on
             // cell 31-a, mirroring white piece a on cell a.
             for (int a=0, n=0; a<12;a++)
@@ -180,24 +180,24 @@ namespace WpfApplication2
                 if (++n==4)
                 {
                     n=0;
-                    z+=c2;
+                    z+=cellSize;
                     if (change)
                     {
                         change=false;
-                        x=srcPt.X+c2*3.5;
+                        x=srcPt.X+cellSize*3.5;
                     }
                     else
                     {
                         change=true;
-                        x=srcPt.X+c2*2.5;
+                        x=srcPt.X+cellSize*2.5;
                     }
                 }
                 else
-                    x-=c2*2;
+                    x-=cellSize*2;
             }
             m=Stat.NewSelectModel(new Point3D(srcPt.X,srcPt.Y, srcPt.Z),
-                                    new Point3D(c2, msPt.Y/2, c2),
-                                    c2*0.05, colours);
+                                    new Point3D(cellSize, msPt.Y/2, cellSize),
+                                    cellSize*0.05, colours);
             gmModels.Children.Add(m);
             gmSelect=new GFXSelectList(new Point3D(srcPt.X,srcPt.Y,
                                 srcPt.Z), m, colours, gameCl, whitePc, blackPc,
@@ -515,7 +515,7 @@ namespace WpfApplication2
             // All cells are reset to -1 before each piece of the side to move is tried; turnStatus
             // then holds the move kind per cell and moveType the highest kind found.
             for (int a=0;a<32;a++) turnStatus[a]=-1;
-            whiteTurn=(whiteTurn?false:true);
+            whiteTurn=!whiteTurn;
             int cl, tmp;
             if (whiteTurn)
             {    for (int a=0;a<12;a++)
@@ -652,17 +652,17 @@ namespace WpfApplication2
         {
             // Mouse clicks are ignored in the demo and while it is the computer's turn.
             if ( comPlayer && whiteTurn!=playerWhite || demo) return;
-            RayMeshGeometry3DHitTestResult rmght=VisualTreeHelper.HitTest(viewport,
+            RayMeshGeometry3DHitTestResult hit=VisualTreeHelper.HitTest(viewport,
                                     e.GetPosition(viewport)) as RayMeshGeometry3DHitTestResult;
-            if (rmght!=null)
+            if (hit!=null)
             {
                 // The hit point's sign picks a quadrant of the board: positive X shifts two cells
                 // right and negative Z shifts 16 cells down, so only four rows of two cells each
                 // need testing.
                 int dfltIx=1;
                 int fndIndex=-1;
-                if (rmght.PointHit.X>0) dfltIx+=2;
-                if (rmght.PointHit.Z<0) dfltIx+=16;
+                if (hit.PointHit.X>0) dfltIx+=2;
+                if (hit.PointHit.Z<0) dfltIx+=16;
                 double l, r, f, b;
                 // Each pass tests the two candidate cells of a row, then moves down a row by four
                 // indexes.
@@ -671,8 +671,8 @@ namespace WpfApplication2
                     r=gameCl[dfltIx-1].sPt.X+gameCl[dfltIx-1].msPt.X/2;
                     f=gameCl[dfltIx-1].sPt.Z-gameCl[dfltIx-1].msPt.Z/2;
                     b=gameCl[dfltIx-1].sPt.Z+gameCl[dfltIx-1].msPt.Z/2;
-                    if (rmght.PointHit.Z<=b && rmght.PointHit.Z>=f &&
-                        rmght.PointHit.X>=l && rmght.PointHit.X<=r)
+                    if (hit.PointHit.Z<=b && hit.PointHit.Z>=f &&
+                        hit.PointHit.X>=l && hit.PointHit.X<=r)
                     {   fndIndex=dfltIx-1;
                         break;
                     }
@@ -680,8 +680,8 @@ namespace WpfApplication2
                     r=gameCl[dfltIx].sPt.X+gameCl[dfltIx].msPt.X/2;
                     f=gameCl[dfltIx].sPt.Z-gameCl[dfltIx].msPt.Z/2;
                     b=gameCl[dfltIx].sPt.Z+gameCl[dfltIx].msPt.Z/2;
-                    if (rmght.PointHit.Z<=b && rmght.PointHit.Z>=f &&
-                        rmght.PointHit.X>=l && rmght.PointHit.X<=r)
+                    if (hit.PointHit.Z<=b && hit.PointHit.Z>=f &&
+                        hit.PointHit.X>=l && hit.PointHit.X<=r)
                     {   fndIndex=dfltIx;
                         break;
                     }
@@ -741,7 +741,7 @@ namespace WpfApplication2
                 Debug.Post("Game", "3: cell is green, move piece",false,false,1);
                 squaresInTurn.Add(cl);
                 tmp=gmSelect.GetSelPiece();
-                int tmp1=tmp;
+                int movingPiece=tmp;
                 if (tmp%10==0)
                 {
                     // White reaching cells 28..31 or black reaching 0..3 reaches the far row, so
@@ -795,19 +795,19 @@ namespace WpfApplication2
                         tmp=gameCl[gmSelect.GetCaptId(cl)].pieceIndex;
                         // A trial selection from the landing cell checks whether another capture
                         // follows; selResult 2 means it does, and the turn goes on.
-                        GFXSelect ts=new GFXSelect(gameCl, whitePc, blackPc,
+                        GFXSelect trialSelect=new GFXSelect(gameCl, whitePc, blackPc,
                                 whiteCpt, blackCpt, whiteTurn, cl, false,
                                 false, tmp, true);
-                        if (ts.selResult==2) turnCont=true;
-                        ts.ClearPrevSelect();
+                        if (trialSelect.selResult==2) turnCont=true;
+                        trialSelect.ClearPrevSelect();
                         Debug.UnTab();
                     }
 
                     // Once the turn ends, every jumped piece goes to its capture spot, the last
                     // one now and the earlier ones in reverse order of capture.
                     if (!turnCont)
-                    {   Debug.Post("Game", "!turnCont: "+tmp1%10+" : 0 & "+whitePc[tmp1/10].JustCrowned()
-                                          +", "+tmp1%10+" : 1 & "+ blackPc[tmp1/10].JustCrowned(),false,false,1);
+                    {   Debug.Post("Game", "!turnCont: "+movingPiece%10+" : 0 & "+whitePc[movingPiece/10].JustCrowned()
+                                          +", "+movingPiece%10+" : 1 & "+ blackPc[movingPiece/10].JustCrowned(),false,false,1);
                         if (tmp%10==0)
                             opMan.Eat(whitePc[tmp/10], gameCl[gmSelect.GetCaptId(cl)],
                                         blackCpt, opMan.GetNextOpId(), false);
@@ -837,8 +837,8 @@ namespace WpfApplication2
                 if (!turnCont)
                 {
                     Debug.Post("Game", "3.2: turn has ended",false,false,1);
-                    if (tmp1%10==0 && whitePc[tmp1/10].JustCrowned()) whitePc[tmp1/10].UnJustCrowned();
-                    if (tmp1%10==1 && blackPc[tmp1/10].JustCrowned()) blackPc[tmp1/10].UnJustCrowned();
+                    if (movingPiece%10==0 && whitePc[movingPiece/10].JustCrowned()) whitePc[movingPiece/10].UnJustCrowned();
+                    if (movingPiece%10==1 && blackPc[movingPiece/10].JustCrowned()) blackPc[movingPiece/10].UnJustCrowned();
                     // The logic board is updated only when the turn ends: from the first cell to
                     // the last, then each captured cell is emptied.
                     board.Move((int)squaresInTurn[0],(int)squaresInTurn[squaresInTurn.Count-1]);
