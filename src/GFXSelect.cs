@@ -71,12 +71,9 @@ namespace WpfApplication2
 
             // Stat.itorc packs row and column into one number as row * 10 + column, so a value of
             // 53 gives row 5 and column 3.
-            int itor = Stat.itorc(cellIndex);// current cell integer to r & c conversion
-            int tmp;
-            tmp = itor % 10;
-            itor /= 10;
-            row = itor;
-            column = tmp;
+            int rc = Stat.itorc(cellIndex);// current cell integer to r & c conversion
+            row = rc / 10;
+            column = rc % 10;
             //Only calculate path and fill cells if a piece is on given cell
             if (gameCl[cellIndex].pieceIndex >= 0)
             {
@@ -157,17 +154,14 @@ namespace WpfApplication2
             lf[0] = rf[0] = lb[0] = rb[0] = 0;
             primary = false;
 
-            // The field has not been set yet and still holds its default of 0, so this test passes
-            // and cell 0's shading is reset.
+            // The field has not been set yet and still holds its initial -1, so this clear does
+            // not run.
             if (this.cellIndex >= 0)
                 ClearPrevSelect();
 
-            int itor = Stat.itorc(cellIndex);// current cell integer to r & c conversion
-            int tmp;
-            tmp = itor % 10;
-            itor /= 10;
-            row = itor;
-            column = tmp;
+            int rc = Stat.itorc(cellIndex);// current cell integer to r & c conversion
+            row = rc / 10;
+            column = rc % 10;
 
             // The field is only assigned after the optional clear, so that clear never acts on the
             // new cell.
