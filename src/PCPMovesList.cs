@@ -413,7 +413,7 @@ namespace WpfApplication2
             ArrayList emptMoves = new ArrayList();
 
             int i,s;
-            bool pasecute = false;
+            bool captureFound = false;
             for (i = 0; i < 32; i++)
             {
                 s = board.GetSqOcp(i);
@@ -427,7 +427,7 @@ namespace WpfApplication2
                         {
                             if (board.GetSqOcp(dst) == 0)
                             {
-                                if (!pasecute)
+                                if (!captureFound)
                                 {
                                     emptMoves.Add(src);
                                     emptMoves.Add(dst);
@@ -436,7 +436,7 @@ namespace WpfApplication2
                             }else if(IsFoe(white, board.GetSqOcp(dst))
                                 && Stat.NextSq(src, 2, white, true, true) >= 0
                                 && board.GetSqOcp(Stat.NextSq(src, 2, white, true, true)) == 0){
-                                    pasecute = true;
+                                    captureFound = true;
                                     Debug.Post("PCPMovesList", "*** list["+ret.Count + "]", false, false, 1);
                                     ret.Add(new PCPMove(grades, board, src, dst, Stat.NextSq(src, 2, white, true, true),-1));
                                     Debug.UnTab();
@@ -448,7 +448,7 @@ namespace WpfApplication2
                             {
                                 if (board.GetSqOcp(dst) == 0)
                                 {
-                                    if (!pasecute)
+                                    if (!captureFound)
                                     {
                                         emptMoves.Add(src);
                                         emptMoves.Add(dst);
@@ -458,7 +458,7 @@ namespace WpfApplication2
                                     && Stat.NextSq(src, 2, white, true, false) >= 0
                                     && board.GetSqOcp(Stat.NextSq(src, 2, white, true, false)) == 0)
                                 {
-                                    pasecute = true;
+                                    captureFound = true;
                                     Debug.Post("PCPMovesList", "*** list[" + ret.Count + "]", false, false, 1);
                                     ret.Add(new PCPMove(grades, board, src, dst, Stat.NextSq(src, 2, white, true, false),-1));
                                     Debug.UnTab();
@@ -474,7 +474,7 @@ namespace WpfApplication2
                                 {
                                     if (board.GetSqOcp(dst) == 0)
                                     {
-                                        if (!pasecute)
+                                        if (!captureFound)
                                         {
                                             emptMoves.Add(src);
                                             emptMoves.Add(dst);
@@ -484,7 +484,7 @@ namespace WpfApplication2
                                         && Stat.NextSq(src, 2, white, false, true) >= 0
                                         && board.GetSqOcp(Stat.NextSq(src, 2, white, false, true)) == 0)
                                     {
-                                        pasecute = true;
+                                        captureFound = true;
                                         Debug.Post("PCPMovesList", "*** list[" + ret.Count + "]", false, false, 1);
                                         ret.Add(new PCPMove(grades, board, src, dst, Stat.NextSq(src, 2, white, false, true),-1));
                                         Debug.UnTab();
@@ -497,7 +497,7 @@ namespace WpfApplication2
                                 {
                                     if (board.GetSqOcp(dst) == 0)
                                     {
-                                        if (!pasecute)
+                                        if (!captureFound)
                                         {
                                             emptMoves.Add(src);
                                             emptMoves.Add(dst);
@@ -507,7 +507,7 @@ namespace WpfApplication2
                                         && Stat.NextSq(src, 2, white, false, false) >= 0
                                         && board.GetSqOcp(Stat.NextSq(src, 2, white, false, false)) == 0)
                                     {
-                                        pasecute = true;
+                                        captureFound = true;
                                         Debug.Post("PCPMovesList", "*** list["+ret.Count + "]", false, false, 1);
                                         ret.Add(new PCPMove(grades, board, src, dst, Stat.NextSq(src, 2, white, false, false),-1));
                                         Debug.UnTab();
@@ -518,7 +518,7 @@ namespace WpfApplication2
                     }
                 }
             }
-            if (!pasecute)
+            if (!captureFound)
             {
                 for (i = 0; i + 1 < emptMoves.Count; i += 2)
                 {

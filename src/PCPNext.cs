@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // 
-// PCPNode 
+// PCPNext
 //
 // Node structure for AI to determine next move
 //
