@@ -50,27 +50,27 @@ namespace WpfApplication2
             sCol[9] = new SolidColorBrush(Color.FromArgb(0xff, 0xff, 0x00, 0x64));//MENU TEXT
 
             //graphics colours
-            DiffuseMaterial[] colBut = new DiffuseMaterial[10];
+            DiffuseMaterial[] materials = new DiffuseMaterial[10];
 
-            colBut[0] = new DiffuseMaterial(sCol[0]);
-            colBut[1] = new DiffuseMaterial(sCol[1]);
-            colBut[2] = new DiffuseMaterial(sCol[2]);
-            colBut[3] = new DiffuseMaterial(sCol[3]);
-            colBut[4] = new DiffuseMaterial(sCol[4]);
-            colBut[5] = new DiffuseMaterial(sCol[5]);
-            colBut[6] = new DiffuseMaterial(sCol[6]);
-            colBut[7] = new DiffuseMaterial(sCol[7]);
-            colBut[8] = new DiffuseMaterial(sCol[8]);
-            colBut[9] = new DiffuseMaterial(sCol[9]);
+            materials[0] = new DiffuseMaterial(sCol[0]);
+            materials[1] = new DiffuseMaterial(sCol[1]);
+            materials[2] = new DiffuseMaterial(sCol[2]);
+            materials[3] = new DiffuseMaterial(sCol[3]);
+            materials[4] = new DiffuseMaterial(sCol[4]);
+            materials[5] = new DiffuseMaterial(sCol[5]);
+            materials[6] = new DiffuseMaterial(sCol[6]);
+            materials[7] = new DiffuseMaterial(sCol[7]);
+            materials[8] = new DiffuseMaterial(sCol[8]);
+            materials[9] = new DiffuseMaterial(sCol[9]);
 
             // The order must match PCPGrades: def, block, dz, alley, capture, edible, corner, row,
             // free. All 9 values are needed.
             double[] iGrades = { 0.5, 0.25, 0.5, 0.25, 10, 5, 1.0, 0.25, 0.10 };
             grades = new PCPGrades(iGrades);
 
-            // colBut indices are used by Stat: 0 for the board, 1 for a square and 5 for the
+            // materials indices are used by Stat: 0 for the board, 1 for a square and 5 for the
             // highlight. Reordering sCol changes the 3D colours.
-            game = new Game(this, colBut, true, true, true, grades);
+            game = new Game(this, materials, true, true, true, grades);
             mainGrid = new GridMain(this, sCol);
 
             System.Windows.Controls.Grid.SetRow(game.GetViewport(), 1);
